@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using lygame;
+
+/// <summary>
+/// In-game HUD: refreshes the bullet counters every frame and the level label once each time
+/// isNewLv is raised.
+/// </summary>
+public class GamePanel : MonoBehaviour {
+
+	public Button pauseBtn;
+	public Button desBtn;
+	public GameObject pausePanel;
+	public Text txtLv;
+
+	public Text txtBullet;
+	public Text txtDoubleBullet;
+
+	void Start () {
+		pauseBtn.onClick.AddListener (PauseBtnClick);
+		desBtn.onClick.AddListener (DesBtn);
+	}
+	void DesBtn()
+    {
+        // Hides the first object tagged "scence"; if none is active, obj is null and SetActive
+        // throws.
+        GameObject obj = GameObject.FindGameObjectWithTag("scence");
+        obj.SetActive(false);
+    }
+	public void SetPanel()
+	{
+	}
+	void PauseBtnClick()
+	{
+		LyAds.openAd ("pause", (bool isSuccess) => {
+			if(isSuccess) {
+				LyAnalytics.eventNum ("ad_pause");
+			}		
+		});
+		Time.timeScale = 0;
+		pausePanel.SetActive (true);
+	}
+
+
+    /// <summary>
+    /// Set from outside when a level loads; Update clears it after redrawing the label, so the
+    /// label changes once per raise.
+    /// </summary>
+    public static bool isNewLv = false;
+	void Update () {
+
+        if (isNewLv) {
+            txtLv.text = "关卡" + GameData.currentBigLv + "-" + GameData.currentLittleLv ;
+            isNewLv = false;
+        }
+        
+        txtBullet.text ="+" + GameData.bulletNum;
+        txtDoubleBullet.text ="+" + GameData.DoubleBulletNum;
+	}
+}
