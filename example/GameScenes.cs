@@ -30,7 +30,13 @@ public static class GameScenes
         }
         foreach (string tx in new[] { "boli", "baozha", "GD_LanSe" })
         {
-            Host.RegisterPrefab("Prefabs/TX/" + tx, () => Make(tx, null));
+            Host.RegisterPrefab("Prefabs/TX/" + tx, () =>
+            {
+                GameObject effect = Make(tx, null);
+                effect.AddComponent<ParticleSystem>();
+                effect.AddComponent<TXTimeCol>();
+                return effect;
+            });
         }
         Host.RegisterPrefab("Prefabs/LV/LV_11", () => Stage(3, "Box1", "Box2"));
         Host.RegisterPrefab("Prefabs/LV/LV_12", () => Stage(3, "Box1", "boli1"));
@@ -203,6 +209,7 @@ public static class GameScenes
         pass.txtScore2 = Txt("TxtScore2", passPanel.transform);
         pass.backBtn = Btn("BackBtn", passPanel.transform);
         pass.nextBtn = Btn("NextBtn", passPanel.transform);
+        pass.nextBtn.gameObject.AddComponent<Delay>();
         pass.MainPage = menuPage.gameObject;
         pass.pingLunPanel = pingLunPanel;
 

@@ -207,6 +207,7 @@ namespace lygame
 
         public static void updateRankInfo(string mode_id, string range, Action<int> onResult)
         {
+            SdkHost.Events.Add("updateRankInfo");
             onResult(SdkHost.RankCode);
         }
 
