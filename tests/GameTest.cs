@@ -61,6 +61,16 @@ public abstract class GameTest
 
     protected static GameObject Named(string name) => GameObject.Find(name);
 
+    protected static GameObject Box(string name) => Boxes().First(b => b.name == name);
+
+    /// <summary>A tap on the game page: the cannon fires; the newest bullet.</summary>
+    protected static GameObject Fire(GunCol gun)
+    {
+        Host.Step();
+        Click("FireBtn");
+        return GameObject.FindGameObjectsWithTag("Bullet").Last();
+    }
+
     protected static GameObject[] Boxes() => GameObject.FindGameObjectsWithTag("Cube");
 
     protected static void Click(Button button) => button.onClick.Invoke();
