@@ -10,9 +10,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
+        internal static double clock, realClock;
+        public static float time { get { return (float)clock; } }
         public static float deltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
+        public static float realtimeSinceStartup { get { return (float)realClock; } }
 
         /// <summary>Scales time, deltaTime, Invoke and WaitForSeconds.</summary>
         public static float timeScale { get; set; } = 1;

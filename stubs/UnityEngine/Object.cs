@@ -60,7 +60,7 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame, or t game seconds later.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
-            Host.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            Host.destroys.Add(new KeyValuePair<Object, double>(obj, Time.clock + t));
         }
 
         public static GameObject Instantiate(GameObject original)
@@ -232,7 +232,7 @@ namespace UnityEngine
         /// <summary>Calls the method after time game seconds, even while the object is inactive.</summary>
         public void Invoke(string methodName, float time)
         {
-            Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time });
+            Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.clock + time });
         }
 
         /// <summary>Runs the routine to its first yield at once, then each frame its wait is over.</summary>
@@ -272,7 +272,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal bool stopped;
         internal int frame;
-        internal float resumeAt;
+        internal double resumeAt;
     }
 
     public class WaitForSeconds
