@@ -11,10 +11,11 @@ public static class Program
     {
         GameScenes.Register();
         SceneManager.LoadScene(0);
-        for (int frame = 0; frame < 90 && !Host.Quitted; frame++)
+        for (int frame = 0; frame < 300 && !Host.Quitted && Object.FindObjectOfType<MainPanel>() == null; frame++)
         {
             Host.Step();
         }
+        Host.Run(0.5f);
         Debug.Log("Main menu: " + GameScenes.DescribeMenu());
         return 0;
     }
