@@ -159,7 +159,7 @@ public class PlayTests : GameTest
         GameObject bullet = Fire(gun);
         Host.Collide(bullet, Box("Box1"));
         Host.Collide(bullet, Box("Box2"));
-        Assert.Single(Host.Sounds.Where(s => s.clip == "touch"));
+        Assert.Single(Host.Sounds, s => s.clip == "touch");
         Host.Collide(bullet, Named("Plane"));
         Assert.False(bullet.transform.GetChild(0).gameObject.activeSelf);
         Host.Run(1.4f);

@@ -138,5 +138,13 @@ public class StageTests : GameTest
         Assert.NotNull(box.GetComponent<CubeRotateCol>());
         Assert.NotEqual(start, box.position);
         Assert.Equal(start.y, box.position.y, 3);
+
+        GameCol.Instance.LoadLV(1, 5);
+        table = Named("Parent").transform.Cast<Transform>().Last().Find("ZhuoMove_child");
+        table.GetComponent<ZhuoMove>().moveType = MoveType.LeftRight;
+        float x = table.position.x;
+        Host.Run(0.5f);
+        Assert.NotNull(table.GetChild(3).GetComponent<CubeL_RCol>());
+        Assert.Equal(x + 0.5f, table.position.x, 1);
     }
 }

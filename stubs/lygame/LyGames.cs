@@ -148,12 +148,14 @@ namespace lygame
         }
     }
 
-    /// <summary>Each event is written to SdkHost.Events, as "name key=value,...".</summary>
+    /// <summary>Each event is logged and written to SdkHost.Events, as "name key=value,...".</summary>
     public static class LyAnalytics
     {
         public static void eventNum(string name, Dictionary<string, string> map = null)
         {
-            SdkHost.Events.Add(map == null ? name : name + " " + string.Join(",", map.Select(p => p.Key + "=" + p.Value)));
+            string line = map == null ? name : name + " " + string.Join(",", map.Select(p => p.Key + "=" + p.Value));
+            Console.WriteLine("[analytics] " + line);
+            SdkHost.Events.Add(line);
         }
 
         public static void startLevel(string level)
