@@ -30,15 +30,13 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         WindowsEditor,
-        Android,
-        IPhonePlayer
+        Android
     }
 
     public enum KeyCode
     {
         None,
-        Escape,
-        Space
+        Escape
     }
 
     public static class Application
@@ -223,11 +221,10 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
+        /// <summary>A sprite named after its texture; nothing is cut or drawn.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, name = texture.name };
+            return new Sprite { name = texture.name };
         }
     }
 
