@@ -38,12 +38,25 @@ public static class GameScenes
                 return effect;
             });
         }
-        Host.RegisterPrefab("Prefabs/LV/LV_11", () => Stage(3, "Box1", "Box2"));
-        Host.RegisterPrefab("Prefabs/LV/LV_12", () => Stage(3, "Box1", "boli1"));
-        Host.RegisterPrefab("Prefabs/LV/LV_13", () => Stage(3, "Box1", "Gd1"));
-        Host.RegisterPrefab("Prefabs/LV/LV_14", () => Stage(3, "Box1", "Box_boom", "boli1"));
-        Host.RegisterPrefab("Prefabs/LV/LV_15", () => Stage(3, "Box1", "Box2", "moving"));
-        Host.RegisterPrefab("Prefabs/LV/LV_21", () => Stage(4, "Box1", "Box2", "Box3"));
+        // A stage for every level and stage; its kind follows the stage number. Level 2 opens with
+        // three plain boxes and four bullets.
+        string[][] kinds =
+        {
+            new[] { "Box1", "Box2" },
+            new[] { "Box1", "boli1" },
+            new[] { "Box1", "Gd1" },
+            new[] { "Box1", "Box_boom", "boli1" },
+            new[] { "Box1", "Box2", "moving" },
+        };
+        for (int big = 1; big <= new Data().MaxLv; big++)
+        {
+            for (int little = 1; little <= kinds.Length; little++)
+            {
+                bool levelTwo = big == 2 && little == 1;
+                string[] boxes = levelTwo ? new[] { "Box1", "Box2", "Box3" } : kinds[little - 1];
+                Host.RegisterPrefab("Prefabs/LV/LV_" + big + little, () => Stage(levelTwo ? 4 : 3, boxes));
+            }
+        }
     }
 
     /// <summary>

@@ -83,11 +83,12 @@ public class MenuTests : GameTest
         Host.Step();
         Click(Cell(3).GetComponent<Button>());
         Assert.False(main.GamePage.activeSelf);
-        Click(Cell(2).GetComponent<Button>());
+        Saved.maxPassLv = 30;
+        Click(Cell(30).GetComponent<Button>());
         Assert.True(main.GamePage.activeSelf);
         Assert.False(main.transform.parent.gameObject.activeSelf);
-        Assert.Equal(2, GameData.currentBigLv);
-        Assert.Equal(3, Boxes().Length);
+        Assert.Equal(30, GameData.currentBigLv);
+        Assert.Equal(2, Boxes().Length);
     }
 
     [Fact]
