@@ -52,9 +52,7 @@ public class PassPanelCol : MonoBehaviour
         {
             item.SetActive(false);
         }
-        // Subtracts 1 because currentBigLv has already moved on to the next level when this panel
-        // opens.
-        txtLv.text = "第" + (GameData.currentBigLv - 1) + "关";
+        txtLv.text = "第" + WonLv() + "关";
         txtScore.text = GameData.currentLvScore + "";
         txtScore2.text = GameData.currentLvScore + "";
 
@@ -86,11 +84,9 @@ public class PassPanelCol : MonoBehaviour
     {
         print(GameData.currentLvStar + "   个星星");
         print(GameData.currentBigLv);
-        // Index currentBigLv-1 is the level just won, because the level number is already one
-        // ahead.
-        if(GameData.currentLvStar > DataManager.GetInstance().GameData.starArray[GameData.currentBigLv-1])
+        if(GameData.currentLvStar > DataManager.GetInstance().GameData.starArray[WonLv()])
         {
-            DataManager.GetInstance().GameData.starArray[GameData.currentBigLv - 1]= GameData.currentLvStar;
+            DataManager.GetInstance().GameData.starArray[WonLv()]= GameData.currentLvStar;
             DataManager.GetInstance().SaveByJson();
         }
         int num = 0;
@@ -109,6 +105,15 @@ public class PassPanelCol : MonoBehaviour
 
             Invoke("ActiveStar", 0.2f);
         }
+    }
+
+    /// <summary>
+    /// The level just won: currentBigLv has already moved on when this panel opens, and after
+    /// MaxLv it has wrapped to 1.
+    /// </summary>
+    int WonLv()
+    {
+        return GameData.currentBigLv == 1 ? DataManager.GetInstance().GameData.MaxLv : GameData.currentBigLv - 1;
     }
 
     void SubmitUserScore(string score)

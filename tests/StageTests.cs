@@ -72,9 +72,13 @@ public class StageTests : GameTest
         Host.Run(3.1f);
         GameData.currentBigLv = 30;
         GameData.currentLittleLv = 5;
+        GameData.currentLvScore = 250;
         gun.NextLv();
         Assert.Equal(1, GameData.currentBigLv);
         Assert.True(gun.passPanel.activeSelf);
+        Assert.Equal("第30关", gun.passPanel.GetComponent<PassPanelCol>().txtLv.text);
+        Host.Run(0.3f);
+        Assert.Equal(new[] { 0, 3 }, new[] { Saved.starArray[0], Saved.starArray[30] });
     }
 
     [Fact]
