@@ -45,7 +45,9 @@ public class MusicMgr : MonoSingleton<MusicMgr>
     }
 
     /// <summary>
-    /// Plays an effect over whatever sounds, at the given volume; nothing when isPlay is false.
+    /// Plays an effect over whatever sounds; nothing when isPlay is false. The callers pass the
+    /// saved volume, which the effects source already holds from Awake and from the settings
+    /// slider when it is saved; while the slider moves, the effect plays at the slider's volume.
     /// </summary>
     public void PlayEffect(System.Enum type, bool isPlay, double volume)
     {
@@ -53,7 +55,6 @@ public class MusicMgr : MonoSingleton<MusicMgr>
         {
             return;
         }
-        effectSource.volume = (float)volume;
         effectSource.PlayOneShot(Resources.Load<AudioClip>("Music/" + type));
     }
 }

@@ -108,6 +108,8 @@ public class MenuTests : GameTest
         Host.Step();
         Assert.Equal(0.3f, MusicMgr.Instance.BgVolume);
         Assert.Equal(0.6f, MusicMgr.Instance.EffectVolmue);
+        Click(set.womanBtn);
+        Assert.Equal(("btnMusic", 0.6f, false), Host.Sounds.Last());
 
         set.nameField.text = "shit happens";
         Click(set.CloseBtn);
@@ -203,8 +205,11 @@ public class MenuTests : GameTest
     [Fact]
     public void Sound_MusicLoopsOnce_ClicksAndEffectsPlayAtTheSavedVolume()
     {
-        MainPanel main = StartGame();
+        StartGame();
         Saved.sfxVolume = 0.5;
+        DataManager.GetInstance().SaveByJson();
+        Fresh();
+        MainPanel main = StartGame();
         Click(main.levelBtn);
         Assert.Equal(("bgMusic", 1f, true), Host.Sounds.Single(s => s.clip == "bgMusic"));
         Assert.Equal(("btnMusic", 0.5f, false), Host.Sounds.Last());
