@@ -29,13 +29,11 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        WindowsEditor,
         Android
     }
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -127,10 +125,7 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
-        Impulse,
-        VelocityChange,
-        Acceleration
+        VelocityChange
     }
 
     public class Rigidbody : Component
@@ -139,11 +134,9 @@ namespace UnityEngine
         public bool useGravity = true;
         public Vector3 velocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        public void AddForce(Vector3 force, ForceMode mode)
         {
-            float scale = mode == ForceMode.VelocityChange ? 1 : mode == ForceMode.Impulse ? 1 / mass
-                : mode == ForceMode.Acceleration ? Time.deltaTime : Time.deltaTime / mass;
-            velocity = velocity + force * scale;
+            velocity = velocity + force;
         }
 
         /// <summary>Pushes away from the point, weaker with distance, nothing past the radius.</summary>
