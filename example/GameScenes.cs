@@ -48,7 +48,8 @@ public static class GameScenes
             new[] { "Box1", "Box_boom", "boli1" },
             new[] { "Box1", "Box2", "moving" },
         };
-        for (int big = 1; big <= new Data().MaxLv; big++)
+        int maxLv = new Data().MaxLv;
+        for (int big = 1; big <= maxLv; big++)
         {
             for (int little = 1; little <= kinds.Length; little++)
             {
