@@ -137,9 +137,8 @@ public class GunCol : MonoBehaviour
     /// </summary>
     public void Fire()
     {
-        // times holds the last shot time, so the check only needs any time to have passed; there
-        // is no cooldown, and fireTimeJianGe is never read.
-        if (CanFire && Time.time - times > 0)
+        // times holds the last shot time, so shots are at least fireTimeJianGe apart.
+        if (CanFire && Time.time - times > fireTimeJianGe)
         {
             // Double shots are used first while DoubleBulletNum is above zero. Either mode uses
             // one bullet from bulletNum.

@@ -63,10 +63,10 @@ public abstract class GameTest
 
     protected static GameObject Box(string name) => Boxes().First(b => b.name == name);
 
-    /// <summary>A tap on the game page: the cannon fires; the newest bullet.</summary>
+    /// <summary>A tap on the game page once the cannon is ready again: it fires; the newest bullet.</summary>
     protected static GameObject Fire(GunCol gun)
     {
-        Host.Step();
+        Host.Run(0.35f);
         Click("FireBtn");
         return GameObject.FindGameObjectsWithTag("Bullet").Last();
     }
