@@ -184,9 +184,9 @@ public class GameCol : MonoBehaviour
                 if (bigLv == item)
                 {
                     GameObject current = GameObject.FindGameObjectWithTag("scence");
-                    // The scene is swapped only when the current scene object's name differs.
-                    // Renaming the new one keeps this check working on later levels.
-                    if (current.name == GameData.scenceFile[index])
+                    // The scene is swapped only when a scene is shown (desBtn may have hidden it)
+                    // and its name differs. Renaming the new one keeps this check working later.
+                    if (current == null || current.name == GameData.scenceFile[index])
                     {
                         print("特殊关卡 切换失败，正在使用此场景");
                     }

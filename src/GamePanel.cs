@@ -23,10 +23,12 @@ public class GamePanel : MonoBehaviour {
 	}
 	void DesBtn()
     {
-        // Hides the first object tagged "scence"; if none is active, obj is null and SetActive
-        // throws.
+        // Hides the first active object tagged "scence"; once it is hidden there is none to hide.
         GameObject obj = GameObject.FindGameObjectWithTag("scence");
-        obj.SetActive(false);
+        if (obj != null)
+        {
+            obj.SetActive(false);
+        }
     }
 	public void SetPanel()
 	{

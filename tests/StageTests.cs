@@ -113,6 +113,10 @@ public class StageTests : GameTest
         Assert.Contains("pause", SdkHost.Ads);
         Click(hud.desBtn);
         Assert.Null(GameObject.FindGameObjectWithTag("scence"));
+        Host.Step();
+        Click(hud.pausePanel.GetComponent<PausePanel>().repalyBtn);
+        Assert.False(hud.pausePanel.activeSelf);
+        Assert.Null(GameObject.FindGameObjectWithTag("scence"));
     }
 
     [Fact]
