@@ -17,7 +17,8 @@ public class SkinItemCol : MonoBehaviour {
     private void OnEnable()
     {
         // Listeners are bound 0.1s after enabling, so that index, isOwen and skinType set by the
-        // creator right after activation are already in place.
+        // creator right after activation are already in place; until then a click does nothing.
+        btn.onClick.RemoveAllListeners();
         Invoke("Delaty",0.1f);
     }
     void Delaty () {
@@ -31,14 +32,17 @@ public class SkinItemCol : MonoBehaviour {
                 {
                     GameObject ob =GameObject.FindGameObjectWithTag("scence");
                     // Active scene objects are renamed to their scenceFile key, so the name check
-                    // spots the scene already in use.
-                    if(ob.name == GameData.scenceFile[index])
+                    // spots the scene already in use. None is found while desBtn has hidden it.
+                    if(ob != null && ob.name == GameData.scenceFile[index])
                     {
                         print("切换失败，正在使用此场景");
                     }
                     else
                     {
-                        ObjectPool.GetInstance().RecycleGameBoj(ob);
+                        if (ob != null)
+                        {
+                            ObjectPool.GetInstance().RecycleGameBoj(ob);
+                        }
                         GameObject scence= ObjectPool.GetInstance().GetObj(GameData.scenceFile[index]);
                         // GetObj may return a pooled instance with a "(Clone)" name, so renaming
                         // keeps the name check above working.

@@ -198,6 +198,9 @@ public class MenuTests : GameTest
         Click(Item(1).GetComponent<Button>());
         Assert.Equal("scence2", GameObject.FindGameObjectWithTag("scence").name);
         Assert.Contains("\"defaultScence\":1", SavedJson());
+        GameObject.FindGameObjectWithTag("scence").SetActive(false); // as the HUD's desBtn leaves it
+        Click(Item(0).GetComponent<Button>());
+        Assert.Equal("scence1", GameObject.FindGameObjectWithTag("scence").name);
         Click(Item(3).GetComponent<Button>());
         Assert.Equal("1/20", tip.txtTiaoJian.text);
     }
