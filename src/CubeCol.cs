@@ -142,7 +142,11 @@ public class CubeCol : MonoBehaviour {
         // The local gameObject shadows the inherited property: Destroy(gameObject, 1f) removes the
         // effect, and base.gameObject is the cube.
         GameObject gameObject = Instantiate(GetTX("boli"), transform.position, collision.transform.rotation);
-        GameData.currentLvScore += GameData.cubeScore;
+        // A cube already fallen on the floor is untagged and has scored.
+        if (base.gameObject.tag == "Cube")
+        {
+            GameData.currentLvScore += GameData.cubeScore;
+        }
      
         base.gameObject.tag = "Untagged";//防止B物体 与 A 物体碰撞 之后 检测到哥哥之后 重复加分
 
@@ -193,7 +197,10 @@ public class CubeCol : MonoBehaviour {
     /// </summary>
     void BoomTx() 
     {
-        GameData.currentLvScore += GameData.cubeScore;
+        if (base.gameObject.tag == "Cube")
+        {
+            GameData.currentLvScore += GameData.cubeScore;
+        }
         MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.GameScence.boom, true, (float)DataManager.GetInstance().GameData.sfxVolume);
         GameObject gameObject = Instantiate(GetTX("baozha"), transform.position, transform.rotation);
         // ForceDictance selects candidates, but the force and its radius come from
@@ -213,7 +220,10 @@ public class CubeCol : MonoBehaviour {
                 if (item.gameObject.GetComponent<CubeCol>()!=null && item.gameObject.GetComponent<CubeCol>().colliderType == ColliderType.BoLi)
                 {
                     GameObject _gameObject =  Instantiate(GetTX("boli"),  item.transform.position, item.transform.rotation);
-                    GameData.currentLvScore += GameData.cubeScore;
+                    if (item.gameObject.tag == "Cube")
+                    {
+                        GameData.currentLvScore += GameData.cubeScore;
+                    }
                     item.gameObject.tag = "Untagged";
                     Destroy(_gameObject, 1f);
                     Destroy(item.gameObject);
