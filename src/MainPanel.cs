@@ -172,7 +172,8 @@ public class MainPanel : MonoBehaviour {
         WWW targetFile = new WWW(url);
         yield return new WaitUntil(() => targetFile.isDone);
         Texture2D iconTexture = targetFile.texture;
-        Sprite iconSprite = Sprite.Create(targetFile.texture, new Rect(0, 0, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
+        targetFile.Dispose();
+        Sprite iconSprite = Sprite.Create(iconTexture, new Rect(0, 0, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
         Image iconImage = button.GetComponent<Image>();
         iconImage.sprite = iconSprite;
         iconImage.SetNativeSize();

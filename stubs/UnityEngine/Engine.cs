@@ -283,7 +283,7 @@ namespace UnityEngine
     }
 
     /// <summary>No network: the file at the url is done at once, as a blank texture named after it.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly string url;
 
@@ -294,6 +294,11 @@ namespace UnityEngine
 
         public bool isDone { get { return true; } }
         public Texture2D texture { get { return new Texture2D(64, 64) { name = Path.GetFileNameWithoutExtension(url) }; } }
+
+        /// <summary>Nothing is downloaded here, so there is nothing to free.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
