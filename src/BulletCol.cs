@@ -56,7 +56,7 @@ public class BulletCol : MonoBehaviour {
             // The touch sound plays only on the first Cube contact per enable.
             if (collNum == 1)
             {
-                MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.GameScence.touch, true, (float)DataManager.GetInstance().GameData.sfxVolume);
+                MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.GameScence.touch, true, DataManager.GetInstance().GameData.sfxVolume);
             }
 
         }

@@ -201,7 +201,7 @@ public class CubeCol : MonoBehaviour {
         {
             GameData.currentLvScore += GameData.cubeScore;
         }
-        MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.GameScence.boom, true, (float)DataManager.GetInstance().GameData.sfxVolume);
+        MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.GameScence.boom, true, DataManager.GetInstance().GameData.sfxVolume);
         GameObject gameObject = Instantiate(GetTX("baozha"), transform.position, transform.rotation);
         // ForceDictance selects candidates, but the force and its radius come from
         // GameCol.BoomForce and GameCol.BoomDictance.
@@ -212,9 +212,9 @@ public class CubeCol : MonoBehaviour {
             if (item.gameObject.GetComponent<Rigidbody>() != null)
             {
                 print(GameCol.BoomForce);
-                item.gameObject.GetComponent<Rigidbody>().AddExplosionForce((float)GameCol.BoomForce,
+                item.gameObject.GetComponent<Rigidbody>().AddExplosionForce(GameCol.BoomForce,
                     gameObject.transform.position,
-                    (float)GameCol.BoomDictance);
+                    GameCol.BoomDictance);
 
                 //判断是否存在第种类型碰撞组件 需要这样处理
                 if (item.gameObject.GetComponent<CubeCol>()!=null && item.gameObject.GetComponent<CubeCol>().colliderType == ColliderType.BoLi)
