@@ -320,9 +320,7 @@ public class GunCol : MonoBehaviour
                 print("第" + GameData.currentBigLv + "关  使用了" + GameData.currentLvUseBulletNum + "球");
 
                 Dictionary<string, string> m = new Dictionary<string, string>();
-                string s1 = "level_" + GameData.currentBigLv;
-                string s2 = "" + GameData.currentLvUseBulletNum;
-                m.Add(s1, s2);
+                m.Add("level_" + GameData.currentBigLv, "" + GameData.currentLvUseBulletNum);
                 lygame.LyAnalytics.eventNum("count_level_ball", m);
                 lygame.LyAnalytics.finishLevel("level_" + GameData.currentBigLv, "");	//关卡结束统计
                 CheckGunSkinJieSuo();

@@ -107,8 +107,7 @@ public class RankPanel : MonoBehaviour {
 
     Sprite GetImage(string path)
     {
-        Sprite objAsset = Resources.Load<Sprite>("Prefabs/UI/UIIcon/" + path);
-        return objAsset;
+        return Resources.Load<Sprite>("Prefabs/UI/UIIcon/" + path);
     }
 
     void Start () {

@@ -114,12 +114,10 @@ public class SkinItemCol : MonoBehaviour {
 	}
     private Sprite GetGunSkinImg(string name)
     {
-        Sprite _sprite = Resources.Load("Prefabs/UI/UIIcon/GunSkin/" + name, typeof(Sprite)) as Sprite;
-        return _sprite;
+        return Resources.Load("Prefabs/UI/UIIcon/GunSkin/" + name, typeof(Sprite)) as Sprite;
     }
     private Sprite GetScenceSkinImg(string name)
     {
-        Sprite _sprite = Resources.Load("Prefabs/UI/UIIcon/ScenceSkin/" + name, typeof(Sprite)) as Sprite;
-        return _sprite;
+        return Resources.Load("Prefabs/UI/UIIcon/ScenceSkin/" + name, typeof(Sprite)) as Sprite;
     }
 }

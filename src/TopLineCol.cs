@@ -114,7 +114,6 @@ public class TopLineCol : MonoBehaviour {
     Sprite GetStarImg(string name)
     {
         // Loads the sprite again on every call, which means up to three loads per frame.
-        Sprite _sprite = Resources.Load("Prefabs/UI/UIIcon/"+name, typeof(Sprite)) as Sprite;
-        return _sprite;
+        return Resources.Load("Prefabs/UI/UIIcon/"+name, typeof(Sprite)) as Sprite;
     }
 }
