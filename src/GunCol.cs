@@ -227,12 +227,12 @@ public class GunCol : MonoBehaviour
     {
         bool isPass = true;
         //1.检测有没有球没有消灭
-        GameObject[] Qius;
-        Qius = GameObject.FindGameObjectsWithTag("ZhuoMian");
+        GameObject[] ZhuoMians;
+        ZhuoMians = GameObject.FindGameObjectsWithTag("ZhuoMian");
         // Finds the lowest table top. With no ZhuoMian objects this stays 100000, so every box
         // counts as fallen.
         float ZhuoZhaoDown = 100000;
-        foreach (GameObject item in Qius)
+        foreach (GameObject item in ZhuoMians)
         {
             if (item.transform.position.y < ZhuoZhaoDown)
             {
