@@ -8,7 +8,7 @@ public class LVCol : MonoBehaviour
     public int BulletCount = 100;
 
     /// <summary>
-    /// Set on the prefab; not read by the scripts shown.
+    /// Set on the prefab; no script reads it.
     /// </summary>
     public int BallNum;
     public int CubeNum;//箱子数量

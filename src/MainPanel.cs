@@ -34,11 +34,11 @@ public class MainPanel : MonoBehaviour {
         GamePage.SetActive(false);
         print(" 服务器总星数:" + DataManager.GetInstance().UserInfo.score);
         txtScore.text = "总星数:" + DataManager.GetInstance().UserInfo.score;
-        // The listeners are removed before being added because OnEnable runs on every return to
-        // the menu, and each run would otherwise stack another handler.
         GameCol.Instance.PaoTuiHou();
         ActNewScence();
         CheckSDKButtonStatus();
+        // The listeners are removed before being added because OnEnable runs on every return to
+        // the menu, and each run would otherwise stack another handler.
         promoButton_1.onClick.RemoveAllListeners();
         promoButton_1.onClick.AddListener(() =>
         {

@@ -19,7 +19,7 @@ public class PassPanelCol : MonoBehaviour
     public GameObject MainPage;
     public GameObject pingLunPanel;
     /// <summary>
-    /// Read by other classes; set to 3 here and never changed in this file.
+    /// Set to 3 and never changed or read by any script.
     /// </summary>
     public static  int starNum = 3; //用于记录星星数量
 
