@@ -114,10 +114,10 @@ public class SetPanel : MonoBehaviour {
             newUser.sex = 1;
             newUser.head_id = 1 + "";
         }
-        LyGameRank.submitUserInfo(DataManager.GetInstance().mode_id, newUser, delegate (int retcode0)
+        LyGameRank.submitUserInfo(DataManager.GetInstance().mode_id, newUser, delegate (int retcode)
         {
             // Only return code 0 shows the success toast. Other codes are ignored silently.
-            if (retcode0 == 0)
+            if (retcode == 0)
             {
                 Debug.Log("submit USER INFO SUCCESS");
                 LyGames.showToast("设置成功");
